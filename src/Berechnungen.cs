@@ -355,7 +355,7 @@ namespace BrideMex
                     }
                     if (!encryptor.CanReuseTransform)
                     {
-                        encryptor.Clear();
+                        encryptor.Dispose();
                     }
                     return TrimArray(targetBytes);
                 }
@@ -1045,8 +1045,7 @@ namespace BrideMex
                 {
                     try
                     {
-                        tcpclnt.Socket.SetSocketOption(System.Net.Sockets.SocketOptionLevel.Socket,
-                                System.Net.Sockets.SocketOptionName.Error, mTimOut);
+                        tcpclnt.ReceiveTimeout = tcpclnt.SendTimeout = mTimOut;
 
 
                         //Connect
@@ -1138,7 +1137,7 @@ namespace BrideMex
                             if (anzFiles > 0)
                             {
                                 bw.Write("OK");
-                                Program.dlg.Close();
+                                Program.dlg?.Close();
                                 Program.dlg = new DevExpress.Utils.WaitDialogForm("Moment bitte.",
                                         "...hole Daten");
 
@@ -1271,7 +1270,7 @@ namespace BrideMex
                 {
                     xL.WriteLog(logs[i], true);
                 }
-                Program.dlg.Close();
+                Program.dlg?.Close();
                 return -1;
             }
             Program.dlg.Close();

@@ -73,6 +73,10 @@ namespace BrideMex
 
             bool.TryParse(dntini.GetIniValue("Optionen", "AutoHolen", "false"), out autoholen);
             int.TryParse(dntini.GetIniValue("optionen", "Min", "30"), out autoholMin);
+            int.TryParse(dntini.GetIniValue("Optionen", "zwSave", "0"), out zwSave);
+            copyPfadXML = dntini.GetIniValue("Optionen", "copyPfadXML", "");
+            copyPfadPDF = dntini.GetIniValue("Optionen", "copyPfadPDF", "");
+            anzLabors = BrideMex.Properties.Settings.Default.anzLab;
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
