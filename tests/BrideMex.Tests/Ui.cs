@@ -63,9 +63,9 @@ namespace BrideMex.Tests
             behandelt.Add(f);
             bool box = f.GetType().Name == "MessageBoxForm";
             if (box) Meldungen.Add(f.Text + ": " + Feld<string>(f, "msgbox_text"));
-            if (handler.Count > 0) handler.Dequeue()(f);
-            else if (box) Knopf(f, DialogResult.None);
-            else f.Close();
+            Action<Form> h = handler.Count > 0 ? handler.Dequeue() : box ? (x => Knopf(x, DialogResult.None)) : (x => x.Close());
+            // run from the message queue, not inside Tick, so that the timer ticks on in nested dialogs
+            f.BeginInvoke(h, f);
         }
 
         private static void Knopf(Form box, DialogResult r)
