@@ -48,7 +48,6 @@ namespace BrideMex.Tests
             Ini["Optionen", "Quelle"] = quelle;
             Ini["Optionen", "Ziel"] = Ordner("Ziel");
             Ini["AllgemeinVorgabe", "Update"] = "0";
-            Ini["Server", "zPw"] = Berechnungen.MkBytesInString(Berechnungen.EncodeBytes(System.Text.Encoding.ASCII.GetBytes("zugang1^^^")));
         }
 
         private void Mail(string name, string betreff, DateTime datum, string anhang = null, string inhalt = "")
@@ -62,14 +61,6 @@ namespace BrideMex.Tests
         }
 
         private int MailsAufServer => Directory.GetFiles(Path.Combine(pop.Dir, "mail", "praxis"), "*", SearchOption.AllDirectories).Count(f => f.Contains("/new/") || f.Contains("/cur/"));
-
-        /// <summary>Opens ZugangsDaten from the main window, behind PWzugang.</summary>
-        private void Zugangsdaten(DateiAuswahl f, Action<Form> schritte)
-        {
-            Dann(pw => Tippe(pw, "textEdit1", "zugang1"));
-            Dann(schritte);
-            Klick(f, "btnZugang");
-        }
 
         private void PopDaten(Form z, string server, string port, string pw)
         {

@@ -25,6 +25,15 @@ namespace BrideMex.Tests
         private readonly HashSet<Form> behandelt = new HashSet<Form>();
         private readonly Timer timer;
 
+        static Ui()
+        {
+            // Mono's settings provider reads the entry assembly's .exe.config, and the test host
+            // has none: the tests' App.config is handed in as the program's .exe.config would be.
+            var section = (System.Configuration.ClientSettingsSection)System.Configuration.ConfigurationManager.GetSection("applicationSettings/BrideMex.Properties.Settings");
+            foreach (System.Configuration.SettingElement e in section.Settings)
+                Properties.Settings.Default[e.Name] = Convert.ChangeType(e.Value.ValueXml.InnerText, Properties.Settings.Default[e.Name].GetType());
+        }
+
         protected Ui()
         {
             Dir = Path.Combine(Path.GetTempPath(), "bmx-" + Guid.NewGuid().ToString("N").Substring(0, 8));
@@ -64,8 +73,13 @@ namespace BrideMex.Tests
             bool box = f.GetType().Name == "MessageBoxForm";
             if (box) Meldungen.Add(f.Text + ": " + Feld<string>(f, "msgbox_text"));
             Action<Form> h = handler.Count > 0 ? handler.Dequeue() : box ? (x => Knopf(x, DialogResult.None)) : (x => x.Close());
-            // run from the message queue, not inside Tick, so that the timer ticks on in nested dialogs
-            f.BeginInvoke(h, f);
+            // run from the message queue, not inside Tick, so that the timer ticks on in nested
+            // dialogs; a window the handler leaves open is closed
+            f.BeginInvoke(new Action(() =>
+            {
+                h(f);
+                if (!box && !f.IsDisposed && f.Visible) f.Close();
+            }));
         }
 
         private static void Knopf(Form box, DialogResult r)
@@ -122,6 +136,15 @@ namespace BrideMex.Tests
             TextBox t = Feld<TextBox>(f, feld);
             t.Text = text;
             Ereignis(t, "OnLeave", EventArgs.Empty);
+        }
+
+        /// <summary>Opens ZugangsDaten from the main window, behind PWzugang with its password.</summary>
+        protected void Zugangsdaten(DateiAuswahl f, Action<Form> schritte)
+        {
+            Ini["Server", "zPw"] = Verschluesselt("zugang1");
+            Dann(pw => Tippe(pw, "textEdit1", "zugang1"));
+            Dann(schritte);
+            Klick(f, "btnZugang");
         }
 
         /// <summary>The rows the grid shows, as the values of each row's cells.</summary>
