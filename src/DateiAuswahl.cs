@@ -14,16 +14,16 @@ namespace BrideMex
     public DateiAuswahl()
     {
       InitializeComponent();
+      if (Program.dntini.GetIniValue("Optionen", "Minimiert", "False").ToUpper() == "TRUE")
+      {
+        this.WindowState = FormWindowState.Minimized;
+      }
       LiesLabore();
       LiesDateien();
     }
 
     private void DateiAuswahl_Load(object sender, EventArgs e)
     {
-      if (Program.dntini.GetIniValue("Optionen", "Minimiert", "False").ToUpper() == "TRUE")
-      {
-        this.WindowState = FormWindowState.Minimized;
-      }
       StelleTimer();
     }
 

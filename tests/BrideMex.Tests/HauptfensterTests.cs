@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using BrideMex;
+using DevExpress.XtraGrid;
 using Xunit;
 
 namespace BrideMex.Tests
@@ -22,6 +24,74 @@ namespace BrideMex.Tests
             Ini["AllgemeinVorgabe", "Update"] = "0";
             Ini["Labor0", "Name"] = "Dentallabor Nord";
             Ini["Labor0", "Pw"] = Verschluesselt("geheim1");
+        }
+
+        private string Xmls(string name)
+        {
+            string datei = Path.Combine(quelle, name);
+            Verschluessle("<x/>", datei, "geheim1");
+            return datei;
+        }
+
+        [Fact]
+        public void Zwischenspeichern_kopiert_Sichern_bewahrt_vor_dem_Loeschen()
+        {
+            Ordner_einrichten();
+            string xml2 = Ordner("XML2"), pdf2 = Ordner("PDF2");
+            Ini["Optionen", "zwSave"] = "1";
+            Ini["Optionen", "copyPfadXML"] = xml2;
+            Ini["Optionen", "copyPfadPDF"] = pdf2;
+            Ini["BACKUP", "Bck"] = "1";
+            Xmls("A.XMLS");
+            File.WriteAllText(Path.Combine(quelle, "1-A-1.PDF"), "%PDF");
+            Start(f =>
+            {
+                Klick(f, "btnEntschluesseln");
+                GridControl grid = Feld<GridControl>(f, "gridControl1");
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[7].Value == "A.XML").Cells[0];
+                Klick(f, "btnLoeschen");
+                Assert.DoesNotContain(Zeilen(grid), z => z[7] == "A.XML");
+            });
+            Assert.True(File.Exists(Path.Combine(xml2, "A.XML")));
+            Assert.True(File.Exists(Path.Combine(pdf2, "1-A-1.PDF")));
+            Assert.True(File.Exists(Path.Combine(quelle, "BAK", "A.XMLS")));
+            Assert.False(File.Exists(Path.Combine(ziel, "A.XML")));
+            Assert.True(File.Exists(Path.Combine(ziel, "BAK", "A.XML")));
+        }
+
+        [Fact]
+        public void Automatisch_holen_Ziehen_und_Doppelklick()
+        {
+            Ordner_einrichten();
+            Ini["Optionen", "AutoHolen"] = "True";
+            Ini["Optionen", "Min"] = "15";
+            Xmls("T.XMLS");
+            string gezogen = Path.Combine(Ordner("Ablage"), "D.XMLS");
+            Verschluessle("<d/>", gezogen, "geheim1");
+            string titel = null;
+            string[] zeilen = null;
+            Start(f =>
+            {
+                Timer timer = Feld<Timer>(f, "timer1");
+                Assert.True(timer.Enabled);
+                Assert.Equal(15 * 60000, timer.Interval);
+                Ereignis(timer, "OnTick", System.EventArgs.Empty);
+                Assert.True(File.Exists(Path.Combine(ziel, "T.XML")));
+
+                Ereignis(f, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { gezogen }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.True(File.Exists(Path.Combine(ziel, "D.XML")));
+
+                GridControl grid = Feld<GridControl>(f, "gridControl1");
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[7].Value == "D.XML").Cells[0];
+                Dann(p =>
+                {
+                    titel = p.Text;
+                    zeilen = Feld<ListBox>(p, "listBoxControl1").Items.Cast<string>().ToArray();
+                });
+                Ereignis(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(0, grid.CurrentCell.RowIndex));
+            });
+            Assert.EndsWith("D.XML", titel);
+            Assert.Equal(new[] { "<d/>" }, zeilen);
         }
 
         [Fact]
@@ -47,7 +117,7 @@ namespace BrideMex.Tests
             Start(f =>
             {
                 Klick(f, "btnEntschluesseln");
-                zeilen = Zeilen(Feld<DevExpress.XtraGrid.GridControl>(f, "gridControl1")).ToArray();
+                zeilen = Zeilen(Feld<GridControl>(f, "gridControl1")).ToArray();
             });
             Assert.True(File.Exists(Path.Combine(ziel, "R77.XML")));
             Assert.False(File.Exists(Path.Combine(quelle, "R77.XMLS")));

@@ -120,8 +120,8 @@ namespace BrideMex.Tests
         /// <summary>Clicks a button of a form, as the user would.</summary>
         protected static void Klick(Form f, string button) => Feld<Button>(f, button).PerformClick();
 
-        /// <summary>Calls a control's OnX method (OnClick, OnLeave, ...), as Windows would.</summary>
-        protected static void Ereignis(Control c, string methode, EventArgs e)
+        /// <summary>Calls a control's OnX method (OnClick, OnLeave, OnTick ...), as Windows would.</summary>
+        protected static void Ereignis(object c, string methode, EventArgs e)
         {
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
