@@ -267,6 +267,8 @@ namespace BrideMex
       this.Name = "Protokoll";
       this.Text = "Protokoll";
       this.TopMost = true;
+      this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Protokoll_FormClosed);
+      this.Load += new System.EventHandler(this.Protokoll_Load);
       ((System.ComponentModel.ISupportInitialize)(this.protokollBindingSource)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.gridControl1)).EndInit();
       ((System.ComponentModel.ISupportInitialize)(this.gridView1)).EndInit();

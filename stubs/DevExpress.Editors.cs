@@ -288,6 +288,8 @@ namespace DevExpress.XtraEditors
             set { Value = Convert.ToDecimal(value); }
         }
 
+        private bool validating;
+
         /// <summary>Text set from code is held to MinValue and MaxValue at once.</summary>
         public override string Text
         {
@@ -295,7 +297,10 @@ namespace DevExpress.XtraEditors
             set
             {
                 base.Text = value;
+                if (validating) return;
+                validating = true;
                 ValidateEditText();
+                validating = false;
             }
         }
     }
@@ -351,6 +356,13 @@ namespace DevExpress.XtraEditors
         }
 
         private SuperToolTip superTip;
+
+        /// <summary>Set through CheckState, so that CheckStateChanged is raised as well.</summary>
+        public new bool Checked
+        {
+            get { return base.Checked; }
+            set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+        }
 
         protected override void OnClick(EventArgs e)
         {

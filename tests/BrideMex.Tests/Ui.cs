@@ -14,14 +14,16 @@ namespace BrideMex.Tests
 {
     /// <summary>
     /// Each test gets a fresh working folder (Prg.ini, DTReceive.log) and drives the program's
-    /// windows; modal windows that open meanwhile are answered by the queued handlers, message
-    /// boxes by their first button when nothing is queued, and their texts are kept.
+    /// windows; modal windows that open meanwhile go to the queued handlers (else they are
+    /// closed), message boxes to the queued answers (else their first button), and the message
+    /// boxes' texts are kept.
     /// </summary>
     public abstract class Ui : IDisposable
     {
         protected readonly string Dir;
         protected readonly List<string> Meldungen = new List<string>();
         private readonly Queue<Action<Form>> handler = new Queue<Action<Form>>();
+        private readonly Queue<DialogResult> antworten = new Queue<DialogResult>();
         private readonly HashSet<Form> behandelt = new HashSet<Form>();
         private readonly Timer timer;
 
@@ -63,7 +65,7 @@ namespace BrideMex.Tests
         protected void Dann(Action<Form> h) => handler.Enqueue(h);
 
         /// <summary>Answers the next message box with the button of that result.</summary>
-        protected void Antworte(DialogResult r) => Dann(f => Knopf(f, r));
+        protected void Antworte(DialogResult r) => antworten.Enqueue(r);
 
         private void Tick(object sender, EventArgs e)
         {
@@ -72,7 +74,13 @@ namespace BrideMex.Tests
             behandelt.Add(f);
             bool box = f.GetType().Name == "MessageBoxForm";
             if (box) Meldungen.Add(f.Text + ": " + Feld<string>(f, "msgbox_text"));
-            Action<Form> h = handler.Count > 0 ? handler.Dequeue() : box ? (x => Knopf(x, DialogResult.None)) : (x => x.Close());
+            Action<Form> h;
+            if (box)
+            {
+                DialogResult r = antworten.Count > 0 ? antworten.Dequeue() : DialogResult.None;
+                h = x => Knopf(x, r);
+            }
+            else h = handler.Count > 0 ? handler.Dequeue() : (x => x.Close());
             // run from the message queue, not inside Tick, so that the timer ticks on in nested
             // dialogs; a window the handler leaves open is closed
             f.BeginInvoke(new Action(() =>
