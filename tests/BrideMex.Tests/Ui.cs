@@ -93,7 +93,7 @@ namespace BrideMex.Tests
         private static void Knopf(Form box, DialogResult r)
         {
             Button[] buttons = Feld<Button[]>(box, "buttons").Where(b => b != null).ToArray();
-            (buttons.FirstOrDefault(b => b.DialogResult == r) ?? buttons[0]).PerformClick();
+            (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == r.ToString()) ?? buttons[0]).PerformClick();
         }
 
         /// <summary>Runs Program.Main; the steps get the main window once it shows, then it closes.</summary>
