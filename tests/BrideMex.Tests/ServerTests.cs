@@ -32,11 +32,18 @@ namespace BrideMex.Tests
         [Fact]
         public void Vom_Server_holen_bringt_die_Dateien_in_die_Quelle()
         {
-            Start(f => Klick(f, "btnServer"));
+            Start(f =>
+            {
+                // the automatic fetch takes the silent path
+                Ereignis(Feld<System.Windows.Forms.Timer>(f, "timer1"), "OnTick", System.EventArgs.Empty);
+                Assert.Equal("eins", File.ReadAllText(Path.Combine(quelle, "A1.XMLS")));
+                File.WriteAllText(Path.Combine(dateien, "A3.XML"), "drei");
+                Klick(f, "btnServer");
+            });
             Assert.Empty(Meldungen);
-            Assert.Equal("eins", File.ReadAllText(Path.Combine(quelle, "A1.XMLS")));
+            Assert.Equal("drei", File.ReadAllText(Path.Combine(quelle, "A3.XMLS")));
             Assert.Equal("zwei", File.ReadAllText(Path.Combine(quelle, "A2.XMLS")));
-            Assert.Equal(2, Log.Count(l => l.Contains(".XMLS;2;") && l.EndsWith(";Labor Süd;1;")));
+            Assert.Equal(3, Log.Count(l => l.Contains(".XMLS;2;") && l.EndsWith(";Labor Süd;1;")));
         }
 
         [Fact]

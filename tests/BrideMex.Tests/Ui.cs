@@ -48,6 +48,7 @@ namespace BrideMex.Tests
             Program.laborname = Program.laborPw = Program.laborCode = "";
             Program.copyPfadXML = Program.copyPfadPDF = "";
             Program.daF = null;
+            Program.dlg = null;
             timer = new Timer { Interval = 40 };
             timer.Tick += Tick;
             timer.Start();
