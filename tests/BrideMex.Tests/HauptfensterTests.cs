@@ -108,8 +108,7 @@ namespace BrideMex.Tests
         public void Entschluesseln_macht_aus_XMLS_eine_gelistete_XML()
         {
             Ordner_einrichten();
-            string patient = Berechnungen.MkBytesInString(Berechnungen.EncodeBytes(System.Text.Encoding.ASCII.GetBytes("Erika Muster^^")));
-            Verschluessle(string.Format(Rechnung, patient), Path.Combine(quelle, "R77.XMLS"), "geheim1");
+            Verschluessle(string.Format(Rechnung, Verschluesselt("Erika Muster")), Path.Combine(quelle, "R77.XMLS"), "geheim1");
             Verschluessle("<x/>", Path.Combine(quelle, "FALSCH.XMLS"), "anderes");
             File.WriteAllText(Path.Combine(quelle, "1-R-9.PDF"), "%PDF");
             File.Delete(Path.Combine(Dir, "DTReceive.log"));

@@ -24,8 +24,6 @@ namespace BrideMex.Tests
             Ini["Labor1", "Name"] = "Labor Eins";
         }
 
-        private static string Kodiert(string s) => Berechnungen.MkBytesInString(Berechnungen.EncodeBytes(Encoding.ASCII.GetBytes(s)));
-
         /// <summary>AES as Berechnungen.Decrypt expects it, with the program's internal password.</summary>
         private static string Aes(string text)
         {
@@ -43,7 +41,7 @@ namespace BrideMex.Tests
             string datei = ziel + "\\R1.XML";
             File.WriteAllText(datei, "<?xml version=\"1.0\"?>\n"
                 + "<Rechnung Laborlieferdatum=\"02.12.2026\" Laborrechnungsnummer=\"R-1\" Gesamtbetrag_netto=\"10.00\" Mehrwertsteuer_gesamt=\"0.70\" Gesamtbetrag_brutto=\"10.70\" Laborname=\"Labor Eins\"><!--XML-Rechnungsdatei aus LordaBex-->\n"
-                + "<!--P. " + Kodiert("Max Muster^^") + "-->\n<!--K:praxis@example.org,Kasse,L17;3;O1;O2;-->\n<!--C:R-1,x,1-->\n</Rechnung>\n");
+                + "<!--P. " + Verschluesselt("Max Muster") + "-->\n<!--K:praxis@example.org,Kasse,L17;3;O1;O2;-->\n<!--C:R-1,x,1-->\n</Rechnung>\n");
             return datei;
         }
 

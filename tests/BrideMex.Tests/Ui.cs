@@ -167,7 +167,7 @@ namespace BrideMex.Tests
 
         protected string[] Log => File.Exists(Path.Combine(Dir, "DTReceive.log")) ? File.ReadAllLines(Path.Combine(Dir, "DTReceive.log")) : new string[0];
 
-        /// <summary>The lab password as ZugangsDaten stores it.</summary>
+        /// <summary>A password (or a patient text) encoded as ZugangsDaten and the labs store it.</summary>
         protected static string Verschluesselt(string pw)
         {
             while (pw.Length < 10) pw += "^";
