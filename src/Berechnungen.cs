@@ -68,7 +68,7 @@ namespace BrideMex
                 {
                     if (sichPfad != "")
                     {
-                        fi.CopyTo(string.Format("{0}\\{1}", sichPfad, dtName));
+                        fi.CopyTo(string.Format("{0}\\{1}", sichPfad, dtName), true);
                     }
                     fi.Delete();
                 }
@@ -84,7 +84,7 @@ namespace BrideMex
                 {
                     if (sichPfad != "")
                     {
-                        fi.CopyTo(string.Format("{0}\\{1}.XMLS", sichPfad, dtName));
+                        fi.CopyTo(string.Format("{0}\\{1}.XMLS", sichPfad, dtName), true);
                     }
                     fi.Delete();
                 }
@@ -98,7 +98,7 @@ namespace BrideMex
                 {
                     if (sichPfad != "")
                     {
-                        fi.CopyTo(string.Format("{0}\\{1}.ZIP", sichPfad, dtName));
+                        fi.CopyTo(string.Format("{0}\\{1}.ZIP", sichPfad, dtName), true);
                     }
                     fi.Delete();
                 }

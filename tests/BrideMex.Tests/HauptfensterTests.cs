@@ -42,7 +42,10 @@ namespace BrideMex.Tests
             Ini["Optionen", "copyPfadXML"] = xml2;
             Ini["Optionen", "copyPfadPDF"] = pdf2;
             Ini["BACKUP", "Bck"] = "1";
-            Xmls("A.XMLS");
+            byte[] neu = File.ReadAllBytes(Xmls("A.XMLS"));
+            // older backups of the same name are replaced
+            File.WriteAllText(Path.Combine(Ordner("Quelle/BAK"), "A.XMLS"), "alt");
+            File.WriteAllText(Path.Combine(Ordner("Ziel/BAK"), "A.XML"), "alt");
             File.WriteAllText(Path.Combine(quelle, "1-A-1.PDF"), "%PDF");
             Start(f =>
             {
@@ -54,9 +57,10 @@ namespace BrideMex.Tests
             });
             Assert.True(File.Exists(Path.Combine(xml2, "A.XML")));
             Assert.True(File.Exists(Path.Combine(pdf2, "1-A-1.PDF")));
-            Assert.True(File.Exists(Path.Combine(quelle, "BAK", "A.XMLS")));
+            Assert.Equal(neu, File.ReadAllBytes(Path.Combine(quelle, "BAK", "A.XMLS")));
+            Assert.False(File.Exists(Path.Combine(quelle, "A.XMLS")));
             Assert.False(File.Exists(Path.Combine(ziel, "A.XML")));
-            Assert.True(File.Exists(Path.Combine(ziel, "BAK", "A.XML")));
+            Assert.Equal("<x/>", File.ReadAllText(Path.Combine(ziel, "BAK", "A.XML")));
         }
 
         [Fact]
