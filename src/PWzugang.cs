@@ -107,6 +107,7 @@ namespace BrideMex
           textEdit1.Text = "";
           textEdit2.Text = "";
           textEdit1.Focus();
+          this.DialogResult = DialogResult.Ignore;
           return;
         }
         while (passW.Length < 10)

@@ -108,11 +108,19 @@ namespace BrideMex.Tests
         [Fact]
         public void PWzugang_erzwingt_das_erste_Passwort_und_prueft_es_danach()
         {
-            bool abbrechbar = true;
+            bool abbrechbar = true, erneut = false;
             Start(f =>
             {
                 Dann(pw =>
                 {
+                    Feld<TextBox>(pw, "textEdit1").Text = "ge^heim";
+                    Feld<TextBox>(pw, "textEdit2").Text = "ge^heim";
+                    Klick(pw, "simpleButton1");
+                });
+                // after '^' the prompt comes again, and ZugangsDaten waits for a stored password
+                Dann(pw =>
+                {
+                    erneut = pw is PWzugang && string.IsNullOrEmpty(Ini["Server", "zPw"]);
                     abbrechbar = Feld<Control>(pw, "simpleButton2").Enabled || pw.ControlBox;
                     Feld<TextBox>(pw, "textEdit1").Text = "zugang9";
                     Feld<TextBox>(pw, "textEdit2").Text = "zugang9";
@@ -134,8 +142,9 @@ namespace BrideMex.Tests
                 Dann(z => Assert.Fail("ZugangsDaten opened after Abbruch"));
                 Klick(f, "btnZugang");
             });
+            Assert.True(erneut);
             Assert.False(abbrechbar);
-            Assert.Equal(new[] { "Passwort inkorrekt! Bitte wiederholen." }, Meldungen.Select(m => m.Substring(m.IndexOf(": ") + 2)));
+            Assert.Equal(new[] { "im Passwort ist das Zeichen: '^' \nDies ist nicht erlaubt", "Passwort inkorrekt! Bitte wiederholen." }, Meldungen.Select(m => m.Substring(m.IndexOf(": ") + 2)));
         }
 
         [Fact]

@@ -73,6 +73,8 @@ namespace BrideMex.Tests
             Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !behandelt.Contains(x));
             if (f == null) return;
             behandelt.Add(f);
+            // a dialog shown again (the same instance) is handled again
+            f.VisibleChanged += (s, a) => { if (!f.Visible) behandelt.Remove(f); };
             bool box = f.GetType().Name == "MessageBoxForm";
             if (box) Meldungen.Add(f.Text + ": " + Feld<string>(f, "msgbox_text"));
             Action<Form> h;
