@@ -1118,7 +1118,6 @@ namespace BrideMex
 
                                 Program.laborCode = s1;
 
-                                Program.dntini.WriteIniValue("Labor" + Program.labCurSel.ToString(), "Code", Program.laborCode);
                                 br.Close();
                                 networkStream.Close();
                                 tcpclnt.Close();

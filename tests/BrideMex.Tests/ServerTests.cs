@@ -50,14 +50,21 @@ namespace BrideMex.Tests
         public void Neuer_Zugangscode_vom_Server()
         {
             string feld = null;
-            Start(f => Zugangsdaten(f, z =>
+            // the main window is on lab 02, the dialog shows lab 01: only lab 01 gets the new code
+            string code2 = Ini["Labor1", "Code"] = Berechnungen.GetEnCodedString("555555;1111");
+            Start(f =>
             {
-                Assert.True(Feld<System.Windows.Forms.Control>(z, "btnRefresh").Enabled);
-                Klick(z, "btnRefresh");
-                feld = Feld<System.Windows.Forms.TextBox>(z, "edZugCode").Text;
-            }));
+                Feld<System.Windows.Forms.ComboBox>(f, "cmbLabor").SelectedIndex = 1;
+                Zugangsdaten(f, z =>
+                {
+                    Assert.True(Feld<System.Windows.Forms.Control>(z, "btnRefresh").Enabled);
+                    Klick(z, "btnRefresh");
+                    feld = Feld<System.Windows.Forms.TextBox>(z, "edZugCode").Text;
+                });
+            });
             Assert.Equal(Berechnungen.GetEnCodedString(server.CmNr + ";815"), feld);
             Assert.Equal(feld, Ini["Labor0", "Code"]);
+            Assert.Equal(code2, Ini["Labor1", "Code"]);
             Assert.Contains("erfolgreich aktualisiert", Meldungen.Single());
             Start(f => Klick(f, "btnServer"));
             Assert.True(File.Exists(Path.Combine(quelle, "A1.XMLS")));
