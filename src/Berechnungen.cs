@@ -1414,7 +1414,7 @@ namespace BrideMex
                                     att.Name.ToUpper().Contains(".PDF"))
                             {
 
-                                string bn = daPfad + "\\" + att.Name;
+                                string bn = daPfad + "\\" + Path.GetFileName(att.Name);
                                 att.SaveAs(bn, true);
 
                                 DateiAuswahl dA = new DateiAuswahl();
@@ -1424,10 +1424,10 @@ namespace BrideMex
                             {
                                 try
                                 {
-                                    FileInfo fa = new FileInfo(daPfad + "\\" + att.Name);
+                                    FileInfo fa = new FileInfo(daPfad + "\\" + Path.GetFileName(att.Name));
 
                                     // Anhängeliste abarbeiten
-                                    string af = att.Name;
+                                    string af = Path.GetFileName(att.Name);
 
                                     if (af.Substring(af.Length - 4).ToUpper() == ".PDF")
                                     {
@@ -1469,7 +1469,7 @@ namespace BrideMex
                                     {
                                         fE = ".XML";
 
-                                        fa = new FileInfo(zaPfad + "\\" + att.Name);
+                                        fa = new FileInfo(zaPfad + "\\" + Path.GetFileName(att.Name));
 
                                         Program.dntini.WriteIniValue("Optionen", "en-decrypt", "2302");
                                     }

@@ -77,6 +77,8 @@ namespace BrideMex.Tests
             Ini["Labor1", "Pw"] = Verschluesselt("geheim2");
             Mail("2.eml", "PDF eRechnung", DateTime.Now, "R5;" + Verschluesselt("geheim2") + ".PDF", "%PDF-1.4");
             Mail("3.eml", "Hallo Praxis", DateTime.Now);
+            // a folder in the attachment's name is not used: the file goes into the source folder
+            Mail("4.eml", "Labor eRechnung", DateTime.Now, "Rechnungen/R6.XMLS", "sechs");
             Ini["Praxis", "2"] = "2";
             Start(f => Zugangsdaten(f, z =>
             {
@@ -88,6 +90,7 @@ namespace BrideMex.Tests
             Assert.Empty(Meldungen);
             Assert.Equal("verschluesselt", File.ReadAllText(Path.Combine(quelle, "R5.XMLS")));
             Assert.Equal("%PDF-1.4", File.ReadAllText(Path.Combine(quelle, "1-R5.PDF")));
+            Assert.Equal("sechs", File.ReadAllText(Path.Combine(quelle, "R6.XMLS")));
             Assert.Equal(1, MailsAufServer);
         }
 
