@@ -122,7 +122,7 @@ namespace BrideMex
                 {
                     try
                     {
-                        File.Delete(quelle);
+                        if (File.Exists(ziel)) File.Delete(quelle);
                     }
                     catch
                     {

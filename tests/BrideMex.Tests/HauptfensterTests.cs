@@ -130,6 +130,11 @@ namespace BrideMex.Tests
             Assert.False(File.Exists(Path.Combine(ziel, "FALSCH.XML")));
             Assert.True(File.Exists(Path.Combine(quelle, "FALSCH.XMLS")));
             Assert.Contains(Log, l => l.Contains("FALSCH.XMLS;12;"));
+            // a PDF that can't be moved stays in the source folder
+            Ini["Optionen", "PDFziel"] = Path.Combine(Dir, "fehlt");
+            File.WriteAllText(Path.Combine(quelle, "1-R-8.PDF"), "%PDF");
+            Start(f => Klick(f, "btnEntschluesseln"));
+            Assert.True(File.Exists(Path.Combine(quelle, "1-R-8.PDF")));
         }
     }
 }
