@@ -61,12 +61,13 @@ namespace BrideMex
         string zeile = " ";
         XProtokoll elem = new XProtokoll();
         int z = 0;
-        while (zeile.Length > 0)
+        while (zeile != null)
         {
           zeile = sr.ReadLine();
           if (zeile == null) break;
           if (w == 1)
           {
+            if (zeile.Length == 0) continue;
             elem = new XProtokoll(Berechnungen.TeileMultpStrings(zeile, ';', true));
             this.protokollBindingSource.Add(elem);
             z++;

@@ -246,6 +246,7 @@ namespace BrideMex.Tests
             File.WriteAllLines(Path.Combine(Dir, "DTReceive.log"), new[]
             {
                 new DateTime(2026, 12, 1).ToShortDateString() + ";A.XMLS;2;C:\\Quelle;Labor Nord;1;",
+                "",
                 new DateTime(2026, 12, 3).ToShortDateString() + ";A.XMLS;4;C:\\Ziel;Labor Nord;0;",
             });
             string[][] zeilen = null;
@@ -254,6 +255,7 @@ namespace BrideMex.Tests
                 Dann(p => zeilen = Zeilen(Feld<DataGridView>(p, "gridControl1")).ToArray());
                 Klick(f, "btnProtokoll");
             });
+            Assert.Equal(2, zeilen.Length);
             Assert.Equal(new[] { "C:\\Ziel", "A.XMLS", "Labor Nord", "entschlüsselt", "Fehler" }, zeilen[0].Skip(1));
             Assert.Equal(new DateTime(2026, 12, 3), DateTime.Parse(zeilen[0][0]));
             Assert.Equal("Datei vom Server", zeilen[1][4]);
