@@ -216,9 +216,9 @@ namespace BrideMex {
 		/// </summary>
 		private void cmbLabNr_Leave(object sender, EventArgs e) {
 			int i = cmbLabNr.SelectedIndex;
-			// This reloads the selected lab and overwrites unsaved name and code edits.
-			// SelectedIndexChanged saves them first, but only when the index actually changed.
-			LiesLabordaten(i);
+			// This reloads the selected lab only when it is not the lab shown. SelectedIndexChanged
+			// saves the edits first, but only when the index actually changed.
+			if (i != actCurSel) LiesLabordaten(i);
 		}//cmbLabNr_Leave
 
 		/// <summary>

@@ -187,6 +187,8 @@ namespace BrideMex.Tests
                     Tippe(z, "edLaborPassw", "pw1");
                     Tippe(z, "edZugCode", code1);
                     Tippe(z, "edPopIdentify", "Nord eRechnung");
+                    // leaving the lab list without a new choice keeps the edits
+                    Ereignis(Feld<ComboBoxEdit>(z, "cmbLabNr"), "OnLeave", EventArgs.Empty);
                     Feld<ComboBoxEdit>(z, "cmbLabNr").SelectedIndex = 1;
                     Tippe(z, "edLaborName", "Labor Süd");
                     Tippe(z, "edLaborPassw", "pw2");
