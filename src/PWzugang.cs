@@ -90,7 +90,7 @@ namespace BrideMex
     {
       using (PWzugang pwz = new PWzugang(1))
       {
-        pwz.ShowDialog();
+        while (pwz.ShowDialog() == DialogResult.Ignore) { }
       }
     }
 

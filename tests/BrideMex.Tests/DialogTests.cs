@@ -150,10 +150,12 @@ namespace BrideMex.Tests
         [Fact]
         public void Das_Dialogpasswort_aendern()
         {
+            string gespeichert = null;
             Start(f =>
             {
                 Zugangsdaten(f, z =>
                 {
+                    // after unequal entries or a '^' the prompt comes again
                     foreach (string[] eingabe in new[] { new[] { "a1", "b1" }, new[] { "x^y", "x^y" }, new[] { "neu5", "neu5" } })
                     {
                         Dann(pw =>
@@ -162,13 +164,15 @@ namespace BrideMex.Tests
                             Feld<TextBox>(pw, "textEdit2").Text = eingabe[1];
                             Klick(pw, "simpleButton1");
                         });
-                        Klick(z, "btnDlgPw");
                     }
+                    Klick(z, "btnDlgPw");
+                    gespeichert = Ini["Server", "zPw"];
                 });
                 Dann(pw => Tippe(pw, "textEdit1", "neu5"));
                 Dann(z => { });
                 Klick(f, "btnZugang");
             });
+            Assert.Equal(Verschluesselt("neu5"), gespeichert);
             Assert.Collection(Meldungen,
                 m => Assert.Contains("Passwörter sind nicht identisch", m),
                 m => Assert.Contains("im Passwort ist das Zeichen: '^'", m));
