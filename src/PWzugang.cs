@@ -46,7 +46,7 @@ namespace BrideMex
         try
         {
           byte[] tPw_b = Berechnungen.DecodeBytes( Berechnungen.MkIntInStrToByteArray(cPw), 0);
-          string tPw = Encoding.ASCII.GetString(tPw_b);
+          string tPw = Encoding.UTF8.GetString(tPw_b);
           tPw = tPw.Replace("^", "").Replace("~","");
           if (tPw == textEdit1.Text)
           {
@@ -114,7 +114,7 @@ namespace BrideMex
         {
           passW += '^';
         }
-        byte[] b_pw = Encoding.ASCII.GetBytes(passW);
+        byte[] b_pw = Encoding.UTF8.GetBytes(passW);
 
                 string cPw = Berechnungen.MkBytesInString(Berechnungen.EncodeBytes(b_pw));
         Program.dntini.WriteIniValue("Server", "zPw", cPw);

@@ -122,8 +122,8 @@ namespace BrideMex.Tests
                 {
                     erneut = pw is PWzugang && string.IsNullOrEmpty(Ini["Server", "zPw"]);
                     abbrechbar = Feld<Control>(pw, "simpleButton2").Enabled || pw.ControlBox;
-                    Feld<TextBox>(pw, "textEdit1").Text = "zugang9";
-                    Feld<TextBox>(pw, "textEdit2").Text = "zugang9";
+                    Feld<TextBox>(pw, "textEdit1").Text = "zugäng9";
+                    Feld<TextBox>(pw, "textEdit2").Text = "zugäng9";
                     Klick(pw, "simpleButton1");
                 });
                 Dann(z => { });
@@ -133,7 +133,7 @@ namespace BrideMex.Tests
                 {
                     Tippe(pw, "textEdit1", "falsch");
                     Assert.True(pw.Visible);
-                    Tippe(pw, "textEdit1", "zugang9");
+                    Tippe(pw, "textEdit1", "zugäng9");
                 });
                 Dann(z => { });
                 Klick(f, "btnZugang");
