@@ -2163,8 +2163,8 @@ namespace BrideMex
                     ergString[19] = sHelp[10];
                 }
             }
-            ergString[2] = tmp2[1];             // Email vom Labor
-            ergString[1] = tmp2[2];             // PrivatKasse
+            ergString[2] = tmp2.Length > 1 ? tmp2[1] : "";  // Email vom Labor
+            ergString[1] = tmp2.Length > 2 ? tmp2[2] : "";  // PrivatKasse
             ergString[12] = fi.CreationTime.ToString();
             ergString[5] = fi.CreationTime.ToShortDateString();
             ergString[15] = fi.Name;

@@ -53,13 +53,13 @@ namespace BrideMex.Tests
             return datei;
         }
 
-        private string Pdf2(string name)
+        private string Pdf2(string name, string eK = "praxis@example.org;labor@example.org;Labor Zwei")
         {
             var builder = new PdfDocumentBuilder();
             var font = builder.AddTrueTypeFont(File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"));
             var page = builder.AddPage(UglyToad.PdfPig.Content.PageSize.A4);
             page.AddText("■eP:Eva Beispiel;1·", 10, new UglyToad.PdfPig.Core.PdfPoint(50, 700), font);
-            page.AddText("■eK:praxis@example.org;labor@example.org;Labor Zwei·", 10, new UglyToad.PdfPig.Core.PdfPoint(50, 680), font);
+            page.AddText("■eK:" + eK + "·", 10, new UglyToad.PdfPig.Core.PdfPoint(50, 680), font);
             string datei = pdf + "\\" + name;
             File.WriteAllBytes(datei, builder.Build());
             return datei;
@@ -107,6 +107,8 @@ namespace BrideMex.Tests
             Assert.Equal("KV7", s[13]);
             Assert.Equal(new FileInfo(datei).FullName, s[14]);
             Assert.Equal("labor@example.org", s[15]);
+            // a shorter "■eK:" text leaves the missing fields empty
+            Assert.Equal("Eva Beispiel", Berechnungen.LiesPDFStrs(Pdf2("DTO-5-L12-KV7-a-b-c-d-R98.PDF", "praxis@example.org"), 0)[0]);
         }
 
         [Fact]
