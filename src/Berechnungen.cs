@@ -1863,6 +1863,7 @@ namespace BrideMex
             }
 
             s = s.Trim(new char[] { '.' });
+            if (b == 0) s = s.Split('.')[0];   // Vorkommastellen
 
             if (int.TryParse(s, out int wert))
             {
