@@ -104,7 +104,7 @@ namespace BrideMex {
 				string nr;
 				// Entries are shown 1-based, while the ini sections stay 0-based ("Labor0" for
 				// entry "01").
-				if (i < 10) nr = "0" + (i + 1);
+				if (i < 9) nr = "0" + (i + 1);
 				else nr = (i + 1).ToString();
 				cmbLabNr.Properties.Items.Add(nr);
 
