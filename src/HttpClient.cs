@@ -35,7 +35,7 @@ namespace BrideMex
 
                         strResult = reader.ReadToEnd();
 
-                        if (Application.ProductVersion != strResult)
+                        if (Application.ProductVersion != strResult.Trim())
                         {
                             returnVal = 1;
                         }
