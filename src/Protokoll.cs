@@ -51,11 +51,12 @@ namespace BrideMex
 
       }
       
+      FileStream fs = null;
       try
       {
         if (w == 3) { fName = vDateiName; listBoxControl1.HorizontalScrollbar = true;  }
 
-        FileStream fs = new FileStream(fName, FileMode.Open, System.IO.FileAccess.Read, FileShare.ReadWrite);
+        fs = new FileStream(fName, FileMode.Open, System.IO.FileAccess.Read, FileShare.ReadWrite);
         StreamReader sr = new StreamReader(fs);
         sr.BaseStream.Seek(0, SeekOrigin.Begin);
         string zeile = " ";
@@ -84,6 +85,7 @@ namespace BrideMex
       {
         except = ex.ToString();
         alertControl1.Show(this, "Protokoll", "Fehler beim Anzeigen des Protokolls evtl. Dateifehler!");
+        if (fs != null) fs.Close();
       }
 
     }
