@@ -572,7 +572,7 @@ namespace BrideMex
             string s, logstr = "";
             XProtokoll x = new XProtokoll();
             byte[] iv = new byte[8];
-            Stream fin, fout;
+            Stream fin = null, fout;
             CryptoStream encStream = null;
 
             for (int i = 0; i < 8; i++)
@@ -586,6 +586,7 @@ namespace BrideMex
             }
             catch (Exception e)
             {
+                if (fin != null) fin.Close();
                 s = string.Format("{0}; Dateifehler beim Entschlüsseln; Err2\n{1}", source, e);
                 MessageBox.Show(Program.daF, s);
                 FileInfo fid1 = new FileInfo(source);
