@@ -1255,6 +1255,7 @@ namespace BrideMex
             }
             catch (Exception e)
             {
+                tcpclnt.Close();
                 if (anzeigen)
                 {
                     MessageBox.Show(Program.daF, e.ToString(), "Datenübertragungsfehler");
