@@ -434,7 +434,7 @@ namespace BrideMex {
             btnRefresh.Enabled = false;
          }//edZugCode_Leave
 
-        private void Cklick_for_ackup(object sender, EventArgs e)
+        private void Click_for_Backup(object sender, EventArgs e)
         {
             // This assumes the event carries MouseEventArgs and reacts only to a right-button
             // double click.
@@ -898,7 +898,7 @@ namespace BrideMex {
 			this.labelControl10.Size = new System.Drawing.Size(24, 16);
 			this.labelControl10.TabIndex = 30;
 			this.labelControl10.Text = "      ";
-			this.labelControl10.DoubleClick += new System.EventHandler(this.Cklick_for_ackup);
+			this.labelControl10.DoubleClick += new System.EventHandler(this.Click_for_Backup);
 			// 
 			// ZugangsDaten
 			// 
