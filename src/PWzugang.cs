@@ -86,7 +86,7 @@ namespace BrideMex
       }
     }
 
-    public static void simpleButton3_Click()
+    public static void PasswortAendern()
     {
       using (PWzugang pwz = new PWzugang(1))
       {

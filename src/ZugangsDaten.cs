@@ -227,7 +227,7 @@ namespace BrideMex {
 		/// entsprechende Ini-Datei geschützt wird.
 		/// </summary>
 		private void btnDlgPw_Click(object sender, EventArgs e) {
-			PWzugang.simpleButton3_Click();
+			PWzugang.PasswortAendern();
 		}//btnDlgPw_Click
 
 		/// <summary>
