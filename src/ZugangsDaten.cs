@@ -406,9 +406,9 @@ namespace BrideMex {
 			// firstklick alternates between reading entry 0 (mail server) and entry 1 (lab) of the
 			// array. The label and plain value shown switch along with it.
 			int autopass = Convert.ToInt16(firstklick);
-			string pwland = Program.dntini.GetIniValue("Pop", "pw", "");
+			string pwpop = Program.dntini.GetIniValue("Pop", "pw", "");
 			string pwlabor = Program.dntini.GetIniValue("Labor" + Program.labCurSel, "pw", "");
-			string[] a = { pwland, pwlabor };
+			string[] a = { pwpop, pwlabor };
 			string valz = Berechnungen.DecryptPassw(a[autopass], 1);
 			string valp;
 			if (firstklick) {
