@@ -330,7 +330,7 @@ namespace BrideMex
 
                 ICryptoTransform encryptor = des.CreateEncryptor(key, iv);
 
-                int bloch = encryptor.InputBlockSize;
+                int block = encryptor.InputBlockSize;
 
                 {
                     try
@@ -339,10 +339,10 @@ namespace BrideMex
                         {
                             int count = 0;
 
-                            while ((sourceByteSize - position) >= bloch)
+                            while ((sourceByteSize - position) >= block)
                             {
                                 count = encryptor.TransformBlock(sourceBytes, position,
-                                                                    bloch, targetBytes, position);
+                                                                    block, targetBytes, position);
                                 position = position + count;
                             }
                             encryptor.TransformFinalBlock(sourceBytes,
@@ -385,17 +385,17 @@ namespace BrideMex
                 int position = 0;
 
                 ICryptoTransform encryptor = des.CreateDecryptor(key, iv);
-                int bloch = encryptor.InputBlockSize;
+                int block = encryptor.InputBlockSize;
 
                 int sourceByteSize = sourceBytes.Length;
                 try
                 {
                     int count = 0;
 
-                    while ((sourceByteSize - position) >= bloch)
+                    while ((sourceByteSize - position) >= block)
                     {
                         count = encryptor.TransformBlock(sourceBytes,
-                                            position, bloch, targetBytes, position);
+                                            position, block, targetBytes, position);
                         position = position + count;
                     }
 
@@ -410,8 +410,8 @@ namespace BrideMex
                     }
                     return null;
                 }
-                Array.Copy(targetBytes, bloch * 2,
-                       targetBytes, bloch, targetBytes.Length - (bloch * 2));
+                Array.Copy(targetBytes, block * 2,
+                       targetBytes, block, targetBytes.Length - (block * 2));
 
                 return TrimArray(targetBytes);
             }
