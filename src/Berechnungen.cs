@@ -384,8 +384,8 @@ namespace BrideMex
                 byte[] targetBytes = new byte[1024];
                 int position = 0;
 
-                ICryptoTransform encryptor = des.CreateDecryptor(key, iv);
-                int block = encryptor.InputBlockSize;
+                ICryptoTransform decryptor = des.CreateDecryptor(key, iv);
+                int block = decryptor.InputBlockSize;
 
                 int sourceByteSize = sourceBytes.Length;
                 try
@@ -394,12 +394,12 @@ namespace BrideMex
 
                     while ((sourceByteSize - position) >= block)
                     {
-                        count = encryptor.TransformBlock(sourceBytes,
+                        count = decryptor.TransformBlock(sourceBytes,
                                             position, block, targetBytes, position);
                         position = position + count;
                     }
 
-                    encryptor.TransformFinalBlock(sourceBytes, position,
+                    decryptor.TransformFinalBlock(sourceBytes, position,
                         sourceByteSize - position).CopyTo(targetBytes, position);
                 }
                 catch (Exception e)
