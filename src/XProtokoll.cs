@@ -47,7 +47,7 @@ namespace BrideMex
         }
         public XProtokoll()
 		{
-			sDatum = DateTime.Parse("1/01/0001 00:00:00");
+			sDatum = DateTime.MinValue;
 			pfad = "";
 			sender = "";
 			dateiName = "";
@@ -59,7 +59,7 @@ namespace BrideMex
 		{
 			if (s != null)
 			{
-				sDatum = DateTime.Parse("1/01/0001 00:00:00");
+				sDatum = DateTime.MinValue;
 				// Arrays shorter than six leave every string field null and the date at its
 				// minimum.
 				if (s.Length >= 6)
@@ -72,13 +72,13 @@ namespace BrideMex
 					{
 						DateTime dt;
 						// A failed parse sets dt to DateTime.MinValue, same as the default above.
-						DateTime.TryParse(s[0].ToString(), out dt);
+						DateTime.TryParse(s[0], out dt);
 						sDatum = dt;
 					}
 					if (s[2] != null)
 					{
 						int i;
-						int.TryParse(s[2].ToString(), out i);
+						int.TryParse(s[2], out i);
 						// Later checks overwrite earlier ones, so the highest set bit among 1, 2,
 						// 4 and 8 wins; e.g. 7 gives "entschlüsselt". Unparsable text yields 0 and
 						// leaves empfangen null.
@@ -111,7 +111,7 @@ namespace BrideMex
             try
             {
                 // Relative path, so the file lands in the current working directory.
-                String fileName = String.Format(".\\DTReceive.log", new object[0]);
+                String fileName = ".\\DTReceive.log";
                 String aString = DateTime.Now.ToShortDateString() + ";";
                 aString = aString + txt;
                 FileStream fS = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write);
