@@ -472,7 +472,6 @@ namespace BrideMex
             int counter = 0;
             foreach (string s in intLines)
             {
-                s.Replace(";", "");
                 resultArray[counter] = Convert.ToByte(s);
                 counter++;
             }
@@ -1965,11 +1964,11 @@ namespace BrideMex
             int ind;
             string[] hString=null;
             // Comment-Bereich auslesen
-            foreach (object o1 in nl)
+            foreach (XmlNode o1 in nl)
             {
                 //Annahme: gleiches Passwort beim Label für alle Rechnungen
 
-                string s = ((XmlNode)o1).Value;
+                string s = o1.Value;
                 ind = s.IndexOf(":");
 
                 if (number == 1)
@@ -2126,13 +2125,13 @@ namespace BrideMex
 
                 if (sHelp[2] == "Goldabrechnung")
                 {
-                    ergString[0] = ergString[0] = "Goldabrechnung";
+                    ergString[0] = "Goldabrechnung";
                     goldLb = true;
                     ergString[11] = "6"; 
                 }
                 else
                 {
-                    ergString[0] = ergString[0] = "MonatsBeleg";
+                    ergString[0] = "MonatsBeleg";
                     ergString[11] = "5";
                 }
                 if(goldLb == true)
@@ -2208,8 +2207,6 @@ namespace BrideMex
                     // Comment-Bereich auslesen
                     foreach (XmlNode node in nl)
                     {
-                        string s = node.Value;
-
                         // normale XML
                         if (node.Value.IndexOf("XML-Rechnungsdatei aus LordaBex") >= 0)
                         {

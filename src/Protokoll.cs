@@ -61,7 +61,6 @@ namespace BrideMex
         sr.BaseStream.Seek(0, SeekOrigin.Begin);
         string zeile = " ";
         XProtokoll elem = new XProtokoll();
-        int z = 0;
         while (zeile != null)
         {
           zeile = sr.ReadLine();
@@ -71,7 +70,6 @@ namespace BrideMex
             if (zeile.Length == 0) continue;
             elem = new XProtokoll(Berechnungen.TeileMultpStrings(zeile, ';', true));
             this.protokollBindingSource.Add(elem);
-            z++;
           }
           else
           {

@@ -347,7 +347,6 @@ namespace BrideMex {
 			string pw = actPopPw;
 			while (pw.Length < 10) pw += "^";
 			string temp = Berechnungen.MkBytesInString(Berechnungen.EncodeBytes(System.Text.Encoding.ASCII.GetBytes(pw)));
-			int i = cmbLabNr.SelectedIndex;
 			Program.dntini.WriteIniValue("POP", "Pw", temp);
 		}//edPopKennwort_Leave
 
