@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts or stops Dovecot as the POP3 server of the mail jobs (see dovecot.conf):
+# Starts or stops Dovecot as the POP3 server for the program's mail fetching (see dovecot.conf):
 #   bash pop3.sh start [DIR]   user "praxis", password "praxis123", mails go into DIR/mail/praxis/new
 #   bash pop3.sh stop [DIR]
 # DIR defaults to /tmp/bmx-dovecot.
